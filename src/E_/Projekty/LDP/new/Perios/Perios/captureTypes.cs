@@ -1,0 +1,8 @@
+namespace PerioS
+{
+	public enum captureTypes
+	{
+		URL,
+		CAMERA
+	}
+}
