@@ -587,6 +587,7 @@ namespace PerioS
 				final_str1=final_str1.Replace("%count%", this.numDownloads.ToString());
 				
 				g.FillRectangle(text1bgColor, x1, y1, frmPreview.getLtext1Size().X, frmPreview.getLtext1Size().Y);
+				g.DrawString(final_str1, fntText1, text1brush, x1, y1);
 			}
 			g.Dispose();
 			return img;
@@ -656,7 +657,14 @@ namespace PerioS
 				if(ip != IntPtr.Zero) {Marshal.FreeCoTaskMem(ip); ip = IntPtr.Zero;}
 				ip = cam.Click(); 
 				if(b != null) {b.Dispose();}
-				b = new Bitmap(cam.Width, cam.Height, cam.Stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, ip);
+				b = new Bitmap(cam.Width, cam.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				//the frame is copied in: Mono's libgdiplus reads a 24-bit bitmap laid over foreign memory as 32-bit
+				System.Drawing.Imaging.BitmapData bits = b.LockBits(new Rectangle(0, 0, cam.Width, cam.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, b.PixelFormat);
+				byte[] frame = new byte[cam.Stride * cam.Height];
+				Marshal.Copy(ip, frame, 0, frame.Length);
+				Marshal.Copy(frame, 0, bits.Scan0, frame.Length);
+				b.UnlockBits(bits);
+				Marshal.FreeCoTaskMem(ip);
 				ip = IntPtr.Zero;
 				b.RotateFlip(RotateFlipType.Rotate180FlipX);
 				return(b);
@@ -668,7 +676,7 @@ namespace PerioS
 			lDownCounter.Text = numDownloads.ToString();
 			string download_as;
 			Image myimg;
-			download_as = folderBrowserDialog1.SelectedPath.ToString() + "\\" + tbFileName.Text + numDownloads.ToString("00000") + "." + tbFileExt.Text;
+			download_as = Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text + numDownloads.ToString("00000") + "." + tbFileExt.Text);
 			try
 			{
 				myimg = getImage();
@@ -680,6 +688,7 @@ namespace PerioS
 			{
 				timer1.Enabled = false;
 				rbURL.Enabled = true;
+				rbCam.Enabled = true;
 				bStartStop.Text = "Start";
 				MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
@@ -845,7 +854,7 @@ namespace PerioS
 					VideoStream aviStream;
 					int j;
 					
-					bmp = (Bitmap)Bitmap.FromFile(folderBrowserDialog1.SelectedPath.ToString()+"\\"+tbFileName.Text+"00000."+tbFileExt.Text );
+					bmp = (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text+"00000."+tbFileExt.Text));
 					aviManager = new AviManager(saveFileDialog1.FileName, false);
 
 					progressForm.Show();
@@ -858,7 +867,7 @@ namespace PerioS
 					{
 						progressForm.update(i);
 						progressForm.Update();
-						bmp= (Bitmap)Bitmap.FromFile(folderBrowserDialog1.SelectedPath.ToString()+"\\"+tbFileName.Text+i.ToString("00000")+"."+tbFileExt.Text );
+						bmp= (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text+i.ToString("00000")+"."+tbFileExt.Text));
 						aviStream.AddFrame(bmp);
 						bmp.Dispose();
 						i++;
@@ -963,7 +972,7 @@ namespace PerioS
 		{
 			Config cfg = new Config();
 			cfg.cfgFile = "app.config";
-			cfg.SetValue("//appSettings//add[@key='urlHistory']", tbURL.Text);
+			cfg.SetValue("//appSettings//add[@key='urlHistory1']", tbURL.Text);
 		}
 		#endregion
 	}

@@ -154,7 +154,6 @@ namespace PerioS
         {
             Image img = frmMain.getImage();
             pictureBox1.Image = img;
-            img.Dispose();
         }
 
         //these methods are needed for the text settings of frmMain, because some properties are beeing updated in the text editor window
