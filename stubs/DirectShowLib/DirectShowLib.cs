@@ -222,8 +222,6 @@ namespace DirectShowLib
 	public class FilterGraph : IGraphBuilder, IMediaControl, IVideoWindow
 	{
 		internal bool running;
-		IntPtr owner;
-		WindowStyle style;
 
 		public int AddFilter(IBaseFilter pFilter, string pName)
 		{
@@ -242,16 +240,14 @@ namespace DirectShowLib
 			return 0;
 		}
 
-		// there is no renderer window: the owner and style are only kept
+		// there is no renderer window to place
 		public int put_Owner(IntPtr hwnd)
 		{
-			owner = hwnd;
 			return 0;
 		}
 
 		public int put_WindowStyle(WindowStyle windowStyle)
 		{
-			style = windowStyle;
 			return 0;
 		}
 	}
