@@ -688,7 +688,6 @@ namespace PerioS
 			{
 				timer1.Enabled = false;
 				rbURL.Enabled = true;
-				rbCam.Enabled = true;
 				bStartStop.Text = "Start";
 				MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
