@@ -30,12 +30,12 @@ namespace AviFile
 		public void Close()
 		{
 			List<byte[]> frames = stream.frames;
-			int moviSize = 4;
+			int moviSize = 4, maxFrame = 0;
 			foreach (byte[] f in frames)
+			{
 				moviSize += 8 + f.Length + (f.Length & 1);
-			int maxFrame = 0;
-			foreach (byte[] f in frames)
 				maxFrame = Math.Max(maxFrame, f.Length);
+			}
 			int rate = (int)Math.Round(stream.frameRate * 1000);
 
 			using (BinaryWriter w = new BinaryWriter(File.Create(fileName)))
