@@ -150,13 +150,14 @@ namespace PerioS.Tests
 		public void OverlayTextIsDrawnWhileThePreviewIsOpen()
 		{
 			Field<RadioButton>(main, "rbCam").Checked = true;
+			main.setX1(30);	// where an earlier preview left the text
+			main.setY1(60);
 			Click("bPreview_Click");
 			FormPreview preview = Field<FormPreview>(main, "frmPreview");
 			Call(preview, "button1_Click_2", preview, EventArgs.Empty);	// the Text button
 			FormText text = Field<FormText>(preview, "frmText");
 			Field<TextBox>(text, "tbText1").Text = "Cam %count% %date% %time%";
 			Field<NumericUpDown>(text, "udX1").Value = 40;
-			Field<NumericUpDown>(text, "udY1").Value = 60;
 			Assert.StartsWith("Cam 0 " + DateTime.Now.ToString("yyyy-MM-dd") + " ", preview.getLtext1Text());
 
 			Bitmap image = (Bitmap)main.getImage();

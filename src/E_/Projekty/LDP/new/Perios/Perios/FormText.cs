@@ -16,16 +16,18 @@ namespace PerioS
             frmMain = frmMainParam;
             frmPreview = frmPrevParam;
 
+            int y1 = frmMain.getY1();   //read before udX1's change handler writes udY1 back to the main form
             udX1.Value = (decimal)frmMain.getX1();
-            udY1.Value = (decimal)frmMain.getY1();
+            udY1.Value = (decimal)y1;
         }
 
         public void updatePos1()
         {
             try
             {
+                int y1 = frmMain.getY1();
                 udX1.Value = (decimal)frmMain.getX1();
-                udY1.Value = (decimal)frmMain.getY1();
+                udY1.Value = (decimal)y1;
             }
             catch (Exception) { }//do nothing when thrown
         }
