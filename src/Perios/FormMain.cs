@@ -728,17 +728,22 @@ namespace PerioS
 		private void checkUpdate()
 		{
 			WebClient Client = new System.Net.WebClient();
-			Stream strm = Client.OpenRead("http://perios.example/update.php?version=040");
-			StreamReader sr = new StreamReader(strm);
-			string line = sr.ReadLine();
-			if(line == "1")
+			try
 			{
-				if(MessageBox.Show("New version available!\nDo you want to download it?", "Update Info", MessageBoxButtons.YesNo) == DialogResult.Yes)
+				Stream strm = Client.OpenRead("http://perios.example/update.php?version=040");
+				using(StreamReader sr = new StreamReader(strm))
 				{
-					Process.Start("http://perios.example/getPerios.php");
+					string line = sr.ReadLine();
+					if(line == "1")
+					{
+						if(MessageBox.Show("New version available!\nDo you want to download it?", "Update Info", MessageBoxButtons.YesNo) == DialogResult.Yes)
+						{
+							Process.Start("http://perios.example/getPerios.php");
+						}
+					}
 				}
 			}
-			strm.Close();
+			catch(WebException) {}	//no update info when the server can't be reached
 		}
 		#endregion
 

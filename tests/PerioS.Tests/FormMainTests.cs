@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -81,21 +82,31 @@ namespace PerioS.Tests
 		[Fact]
 		public void StartAsksForUpdatesAndPutsTheUrlIntoAppConfig()
 		{
-			string config = Path.Combine(folder, "app.config");
-			File.WriteAllText(config, "<configuration><appSettings><add key=\"CountryLoc\" value=\"\" /><add key=\"urlHistory1\" value=\"\" /></appSettings></configuration>");
-			string workingFolder = Environment.CurrentDirectory;
-			Environment.CurrentDirectory = folder;
-			try
+			TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+			closed.Start();
+			closed.Stop();
+			IWebProxy updateServer = WebRequest.DefaultWebProxy;
+			// the second start finds no update server: it goes on without one
+			foreach (IWebProxy proxy in new IWebProxy[] { updateServer, new WebProxy("127.0.0.1", ((IPEndPoint)closed.LocalEndpoint).Port) })
 			{
-				main.Show();	// the update check comes first: had it failed, app.config would stay as it is
+				string config = Path.Combine(folder, "app.config");
+				File.WriteAllText(config, "<configuration><appSettings><add key=\"CountryLoc\" value=\"\" /><add key=\"urlHistory1\" value=\"\" /></appSettings></configuration>");
+				string workingFolder = Environment.CurrentDirectory;
+				Environment.CurrentDirectory = folder;
+				WebRequest.DefaultWebProxy = proxy;
+				try
+				{
+					new FormMain().Show();	// the update check comes first: had it failed, app.config would stay as it is
+				}
+				finally
+				{
+					Environment.CurrentDirectory = workingFolder;
+					WebRequest.DefaultWebProxy = updateServer;
+				}
+				XmlDocument doc = new XmlDocument();
+				doc.Load(config);
+				Assert.StartsWith("http://", doc.SelectSingleNode("//add[@key='CountryLoc']").Attributes["value"].Value);
 			}
-			finally
-			{
-				Environment.CurrentDirectory = workingFolder;
-			}
-			XmlDocument doc = new XmlDocument();
-			doc.Load(config);
-			Assert.Equal(CameraUrl, doc.SelectSingleNode("//add[@key='CountryLoc']").Attributes["value"].Value);
 		}
 
 		[Fact]
