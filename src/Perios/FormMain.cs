@@ -153,7 +153,7 @@ namespace PerioS
 			// 
 			// folderBrowserDialog1
 			// 
-			this.folderBrowserDialog1.SelectedPath = "C:\\Temp";
+			this.folderBrowserDialog1.SelectedPath = global::PerioS.Properties.Settings.Default.path;
 			// 
 			// bReset
 			// 

@@ -20,7 +20,7 @@ namespace PerioS.Tests
 	{
 		static readonly Stubs.WebServer server;
 		readonly string folder = Path.Combine(Path.GetTempPath(), "perios-" + Guid.NewGuid().ToString("N"));
-		readonly FormMain main = new FormMain();
+		readonly FormMain main;
 
 		static FormMainTests()
 		{
@@ -32,7 +32,10 @@ namespace PerioS.Tests
 		public FormMainTests()
 		{
 			Directory.CreateDirectory(folder);
-			Field<FolderBrowserDialog>(main, "folderBrowserDialog1").SelectedPath = folder;
+			object settings = typeof(FormMain).Assembly.GetType("PerioS.Properties.Settings").GetProperty("Default").GetValue(null);
+			settings.GetType().GetProperty("path").SetValue(settings, folder);	// as a saved user.config gives it at start
+			main = new FormMain();
+			Assert.Equal(folder, Field<FolderBrowserDialog>(main, "folderBrowserDialog1").SelectedPath);	// the pictures go where lPath shows
 			Field<TextBox>(main, "tbURL").Text = CameraUrl;
 		}
 
