@@ -538,6 +538,7 @@ namespace PerioS
 				MessageBox.Show("Device not ready", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				if(cam != null)
 					cam.Dispose();
+				cam = null;
 				this.deviceIndex = temp;
 			}
 		}

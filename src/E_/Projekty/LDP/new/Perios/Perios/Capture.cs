@@ -10,6 +10,9 @@ namespace PerioS
 	{
 		IGraphBuilder graph;
 		ISampleGrabber grabber;
+		object source;
+		ICaptureGraphBuilder2 builder;
+		object config;
 		public int Width;
 		public int Height;
 		public int Stride;
@@ -17,7 +20,6 @@ namespace PerioS
 		public Capture(int iDeviceNum, int iWidth, int iHeight, short iBPP, Control hControl)
 		{
 			DsDevice dev = DsDevice.GetDevicesOfCat(FilterCategory.VideoInputDevice)[iDeviceNum];
-			object source;
 			Guid id = typeof(IBaseFilter).GUID;
 			dev.Mon.BindToObject(null, null, ref id, out source);
 
@@ -34,11 +36,10 @@ namespace PerioS
 			DsError.ThrowExceptionForHR(grabber.SetBufferSamples(true));
 			DsError.ThrowExceptionForHR(graph.AddFilter((IBaseFilter)grabber, "Grabber"));
 
-			ICaptureGraphBuilder2 builder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
+			builder = (ICaptureGraphBuilder2)new CaptureGraphBuilder2();
 			DsError.ThrowExceptionForHR(builder.SetFiltergraph(graph));
 
 			// ask the device for the size and depth
-			object config;
 			DsError.ThrowExceptionForHR(builder.FindInterface(PinCategory.Capture, MediaType.Video, (IBaseFilter)source, typeof(IAMStreamConfig).GUID, out config));
 			DsError.ThrowExceptionForHR(((IAMStreamConfig)config).GetFormat(out media));
 			VideoInfoHeader v = (VideoInfoHeader)Marshal.PtrToStructure(media.formatPtr, typeof(VideoInfoHeader));
@@ -80,7 +81,15 @@ namespace PerioS
 
 		public void Dispose()
 		{
+			if(graph == null)
+				return;
 			((IMediaControl)graph).Stop();
+			((IVideoWindow)graph).put_Owner(IntPtr.Zero);
+			// the device stays open while the graph, its filters or an interface taken from them is held
+			foreach(object com in new object[] { config, builder, grabber, source, graph })
+				if(Marshal.IsComObject(com))
+					Marshal.ReleaseComObject(com);
+			graph = null;
 		}
 	}
 }
