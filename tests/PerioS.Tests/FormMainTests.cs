@@ -89,17 +89,18 @@ namespace PerioS.Tests
 			closed.Start();
 			closed.Stop();
 			IWebProxy updateServer = WebRequest.DefaultWebProxy;
+			string config = Path.Combine(folder, "app.config");
+			string workingFolder = Environment.CurrentDirectory;
 			// the second start finds no update server: it goes on without one
 			foreach (IWebProxy proxy in new IWebProxy[] { updateServer, new WebProxy("127.0.0.1", ((IPEndPoint)closed.LocalEndpoint).Port) })
 			{
-				string config = Path.Combine(folder, "app.config");
 				File.WriteAllText(config, "<configuration><appSettings><add key=\"CountryLoc\" value=\"\" /><add key=\"urlHistory1\" value=\"\" /></appSettings></configuration>");
-				string workingFolder = Environment.CurrentDirectory;
+				FormMain start = new FormMain();
 				Environment.CurrentDirectory = folder;
 				WebRequest.DefaultWebProxy = proxy;
 				try
 				{
-					new FormMain().Show();	// the update check comes first: had it failed, app.config would stay as it is
+					start.Show();	// the update check comes first: had it failed, app.config would stay as it is
 				}
 				finally
 				{
@@ -108,7 +109,7 @@ namespace PerioS.Tests
 				}
 				XmlDocument doc = new XmlDocument();
 				doc.Load(config);
-				Assert.StartsWith("http://", doc.SelectSingleNode("//add[@key='CountryLoc']").Attributes["value"].Value);
+				Assert.Equal(Field<TextBox>(start, "tbURL").Text, doc.SelectSingleNode("//add[@key='CountryLoc']").Attributes["value"].Value);
 			}
 		}
 
