@@ -677,7 +677,7 @@ namespace PerioS
 			lDownCounter.Text = numDownloads.ToString();
 			string download_as;
 			Image myimg;
-			download_as = Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text + numDownloads.ToString("00000") + "." + tbFileExt.Text);
+			download_as = Path.Combine(folderBrowserDialog1.SelectedPath, tbFileName.Text + numDownloads.ToString("00000") + "." + tbFileExt.Text);
 			try
 			{
 				myimg = getImage();
@@ -859,7 +859,7 @@ namespace PerioS
 					VideoStream aviStream;
 					int j;
 					
-					bmp = (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text+"00000."+tbFileExt.Text));
+					bmp = (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath, tbFileName.Text+"00000."+tbFileExt.Text));
 					aviManager = new AviManager(saveFileDialog1.FileName, false);
 
 					progressForm.Show();
@@ -872,7 +872,7 @@ namespace PerioS
 					{
 						progressForm.update(i);
 						progressForm.Update();
-						bmp= (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath.ToString(), tbFileName.Text+i.ToString("00000")+"."+tbFileExt.Text));
+						bmp= (Bitmap)Bitmap.FromFile(Path.Combine(folderBrowserDialog1.SelectedPath, tbFileName.Text+i.ToString("00000")+"."+tbFileExt.Text));
 						aviStream.AddFrame(bmp);
 						bmp.Dispose();
 						i++;

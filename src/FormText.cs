@@ -17,8 +17,8 @@ namespace PerioS
             frmPreview = frmPrevParam;
 
             int y1 = frmMain.getY1();   //read before udX1's change handler writes udY1 back to the main form
-            udX1.Value = (decimal)frmMain.getX1();
-            udY1.Value = (decimal)y1;
+            udX1.Value = frmMain.getX1();
+            udY1.Value = y1;
         }
 
         public void updatePos1()
@@ -26,8 +26,8 @@ namespace PerioS
             try
             {
                 int y1 = frmMain.getY1();
-                udX1.Value = (decimal)frmMain.getX1();
-                udY1.Value = (decimal)y1;
+                udX1.Value = frmMain.getX1();
+                udY1.Value = y1;
             }
             catch (Exception) { }//do nothing when thrown
         }
