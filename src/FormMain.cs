@@ -563,13 +563,11 @@ namespace PerioS
 				}
 				catch (WebException)
 				{
-					string msg = "Can't download image";
-					throw new Exception(msg);
+					throw new Exception("Can't download image");
 				}
 				catch (UriFormatException)
 				{
-					string msg = "Wrong URL";
-					throw new Exception(msg);
+					throw new Exception("Wrong URL");
 				}
 			}
 

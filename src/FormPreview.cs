@@ -51,7 +51,6 @@ namespace PerioS
 
         private void bRefresh_Click(object sender, EventArgs e)
         {
-            System.Drawing.Image img = frmMain.getImage();
             pictureBox1.Image = frmMain.getImage();
         }
 
