@@ -235,7 +235,7 @@ namespace PerioS
 			this.tbURL.TabIndex = 1;
 			this.tbURL.Text = "http://203.0.113.10/axis-cgi/jpg/image.cgi?resolution=640x480";
 			this.tbURL.DragDrop += new System.Windows.Forms.DragEventHandler(this.tbURL_DragDrop);
-			this.tbURL.MouseClick += new System.Windows.Forms.MouseEventHandler(this.tbURL_Enter);
+			this.tbURL.MouseClick += new System.Windows.Forms.MouseEventHandler(this.tbURL_MouseClick);
 			this.tbURL.DragEnter += new System.Windows.Forms.DragEventHandler(this.tbURL_DragEnter);
 			// 
 			// rbURL
@@ -468,7 +468,7 @@ namespace PerioS
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "PerioS v0.4.0b";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.FormMain_Load);
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormMain_FormClosed);
 			this.Leave += new System.EventHandler(this.FormMain_Leave);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
@@ -746,7 +746,7 @@ namespace PerioS
 		}
 		#endregion
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void FormMain_Load(object sender, System.EventArgs e)
 		{
 			checkUpdate();
 			urlHistory = new string[10];
@@ -811,7 +811,7 @@ namespace PerioS
 			}
 		}
 
-		private void tbURL_Enter(object sender, MouseEventArgs e)
+		private void tbURL_MouseClick(object sender, MouseEventArgs e)
 		{
 			tbURL.SelectAll();
 		}

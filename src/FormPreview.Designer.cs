@@ -92,7 +92,7 @@ namespace PerioS
             this.bText.TabIndex = 6;
             this.toolTip1.SetToolTip(this.bText, "Insert text");
             this.bText.UseVisualStyleBackColor = true;
-            this.bText.Click += new System.EventHandler(this.button1_Click_2);
+            this.bText.Click += new System.EventHandler(this.bText_Click);
             // 
             // lText1
             // 
@@ -105,9 +105,9 @@ namespace PerioS
             this.lText1.Size = new System.Drawing.Size(0, 13);
             this.lText1.TabIndex = 7;
             this.lText1.UseMnemonic = false;
-            this.lText1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.label1_MouseMove);
-            this.lText1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.label1_MouseDown);
-            this.lText1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.label1_MouseUp);
+            this.lText1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lText1_MouseMove);
+            this.lText1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lText1_MouseDown);
+            this.lText1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lText1_MouseUp);
             // 
             // FormPreview
             // 

@@ -95,7 +95,7 @@ namespace PerioS
             frmMain.setBprevBgColor(System.Drawing.SystemColors.ButtonFace);
         }
 
-        private void button1_Click_2(object sender, EventArgs e)
+        private void bText_Click(object sender, EventArgs e)
         {
             if (!textOpen)
             {
@@ -115,7 +115,7 @@ namespace PerioS
             }                             
         }
 
-        private void label1_MouseMove(object sender, MouseEventArgs e)
+        private void lText1_MouseMove(object sender, MouseEventArgs e)
         {
             if (drag)
             {
@@ -135,13 +135,13 @@ namespace PerioS
         }
 
         //finished dragging so update a picture
-        private void label1_MouseUp(object sender, MouseEventArgs e)
+        private void lText1_MouseUp(object sender, MouseEventArgs e)
         {
             this.updatePic();
             drag = false;
         }
 
-        private void label1_MouseDown(object sender, MouseEventArgs e)
+        private void lText1_MouseDown(object sender, MouseEventArgs e)
         {
             drag = true;
             x_diff = e.X;

@@ -169,7 +169,7 @@ namespace PerioS.Tests
 			main.setY1(60);
 			Click("bPreview_Click");
 			FormPreview preview = Field<FormPreview>(main, "frmPreview");
-			Call(preview, "button1_Click_2", preview, EventArgs.Empty);	// the Text button
+			Call(preview, "bText_Click", preview, EventArgs.Empty);
 			FormText text = Field<FormText>(preview, "frmText");
 			Field<TextBox>(text, "tbText1").Text = "Cam %count% %date% %time%";
 			Field<NumericUpDown>(text, "udX1").Value = 40;
